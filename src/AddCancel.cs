@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback taking no arguments and returning nothing.
+/// </summary>
+public delegate void OnAdsClose ();
