@@ -5,7 +5,7 @@ using System;
 [CreateAssetMenu]
 public class ColorData : ScriptableObject {
     public ColorData parent;
-    public Color[] colors = new Color[] { Color.white, Color.white, Color.white, Color.white, Color.white, };
+    public Color[] colors = new Color[] { UnityEngine.Color.white, UnityEngine.Color.white, UnityEngine.Color.white, UnityEngine.Color.white, UnityEngine.Color.white, };
 
     /// <summary>
     /// A parent overrides this asset's own colors, and the lookup follows the whole chain. The id

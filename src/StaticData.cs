@@ -61,7 +61,7 @@ public static class StaticData {
 
         // Open when this is the first level, the previous one is complete, or it is marked open. A
         // set trigger must also be on.
-        return (prev == null || IsLevelComplete(prev) || level.open) && (level.trigger == Items.Empty || Bool(level.trigger));
+        return (prev == null || IsLevelComplete(prev) || level.open) && (level.trigger == Items.None || Bool(level.trigger));
     }
 
     public static bool IsLevelComplete(LevelData level) {

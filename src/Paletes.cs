@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class Paletes : ScriptableObject {
+    public ColorData[] paletes;
+}
