@@ -97,11 +97,10 @@ namespace UnityEngine
             Input.held.Remove(key);
         }
 
-        /// Sends a message to one object, or to every component of a game object.
+        /// Sends a message to one object, as the editor does with OnValidate.
         public static void Send(Object target, string message, params object[] args)
         {
-            foreach (Object receiver in target is GameObject gameObject ? gameObject.components.ToArray() : new[] { target })
-                Call(receiver, message, args);
+            Call(target, message, args);
         }
 
         /// Sends a message to every live behaviour, as the engine does with OnApplicationFocus.
