@@ -140,7 +140,7 @@ namespace UnityEngine
 
         static IEnumerable<Behaviour> Behaviours()
         {
-            return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).Where(b => b.awake);
+            return Object.FindObjectsOfType<Behaviour>().Where(b => b.awake);
         }
 
         static bool IsActive(Behaviour behaviour)
