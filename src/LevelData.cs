@@ -44,7 +44,7 @@ public class LevelData
     {
         get
         {
-            return counterSeeds[0];
+            return counterSeeds[counterSeeds.Length - 1];
         }
     }
 }

@@ -69,6 +69,17 @@ public class PlayTests
     }
 
     [Fact]
+    public void TheFirstEasyLevelStartsUnfinishedWithItsFrontAndStar()
+    {
+        Play(4);
+
+        Assert.False(MainScene.Level.Complete);
+        Assert.False(StaticData.IsLevelComplete(Levels.All[4]));
+        Assert.Equal("Front4(Clone)", MainScene.Level.frontPrefabs.transform.GetChild(0).name);
+        Assert.Equal("5", MainScene.Star.movesText.text);
+    }
+
+    [Fact]
     public void DraggingALineSlidesSnapsWrapsAndRecountsTheColumns()
     {
         Play(116);
