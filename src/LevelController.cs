@@ -37,7 +37,8 @@ public class LevelController : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         lockAllign = false;
         // Completion and move counting happen only when the drag ends, not on every frame.
         level.CheckLevelComplete();
-        Normal(selected.gameObject);
+        if (selected != null)
+            Normal(selected.gameObject);
         selected = null;
     }
 

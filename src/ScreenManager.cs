@@ -6,9 +6,9 @@ public class ScreenManager : MonoBehaviour {
 
     public float transitionTime = 1f;
     /// <summary>
-    /// Equal to the default transitionTime, so no transition runs before the first Transition call.
+    /// Above any transitionTime, so no transition runs before the first Transition call.
     /// </summary>
-    float currentTime = 1f;
+    float currentTime = float.MaxValue;
 
     public void Transition(ScreenObj toScreen) {
         if (toScreen != activeScreen) {

@@ -134,7 +134,10 @@ public class PlayTests
         {
             MainScene.Drag(0, -1);
             Helpers.Frames(7.5f);
+            MainScene.Drag(1, 1);
         });
+
+        Assert.DoesNotContain("Exception", output);
 
         Assert.True(MainScene.Level.Complete);
         Assert.All(Counters(), c => Assert.True(c.GetComponent<Animator>().GetBool("Complete")));

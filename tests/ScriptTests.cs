@@ -28,6 +28,7 @@ public class ScriptTests
         Host.Load(() =>
         {
             manager = Helpers.Add<ScreenManager>("Screens");
+            manager.transitionTime = 1.5f;
             screens = Enumerable.Range(0, 3).Select(i => Helpers.Add<ScreenObj>("Screen" + i, manager.gameObject)).ToArray();
             foreach (ScreenObj screen in screens)
             {
@@ -35,14 +36,15 @@ public class ScriptTests
                 screen.gameObject.SetActive(false);
             }
         });
+        Assert.DoesNotContain("Exception", Helpers.Output(() => Host.Frame()));
         manager.Transition(screens[0]);
-        Helpers.Frames(1.1f);
+        Helpers.Frames(1.6f);
 
         manager.Transition(screens[1]);
-        Helpers.Frames(0.5f);
+        Helpers.Frames(0.75f);
         Assert.True(screens[1].transform.localPosition.x < -100);
         Assert.True(screens[0].gameObject.activeSelf);
-        Helpers.Frames(0.6f);
+        Helpers.Frames(0.9f);
         Assert.InRange(screens[1].transform.localPosition.x, -1, 1);
         Assert.False(screens[0].gameObject.activeSelf);
 
