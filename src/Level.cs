@@ -38,7 +38,7 @@ public class Level : MonoBehaviour
             // Speed scales with distance to the nearest whole cell, clamped to 10%..100%, so a row
             // half a cell away snaps at full speed and slows near the end; e.g. 0.1 away gives 0.2
             // of full speed.
-            speed *= Mathf.Clamp(Mathf.Abs(line.Offset - newOffset) / 0.5f, 0.1f, 1); ;
+            speed *= Mathf.Clamp(Mathf.Abs(line.Offset - newOffset) / 0.5f, 0.1f, 1);
             line.Offset = Mathf.MoveTowards(line.Offset, newOffset, speed);
         }
     }
@@ -249,7 +249,7 @@ public class Level : MonoBehaviour
             }
             if (counters[i].Points != points)
             {
-                counterChanged = transform;
+                counterChanged = true;
                 counters[i].Points = points;
             }
         }
