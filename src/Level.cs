@@ -49,7 +49,7 @@ public class Level : MonoBehaviour
         {
             // Drag delta is in level-local units, and one cell is 32 units wide, so this converts
             // pixels to cells.
-            view.Offset += offset / 32;
+            view.Offset += offset / LineView.CELL_SIZE;
             UpdateCounters();
         }
     }
@@ -177,9 +177,9 @@ public class Level : MonoBehaviour
             counter.Goal = counts[i];
             counter.transform.SetParent(countersCanva.transform, false);
             // Counters sit above the last line, centred on their column, 32 units per cell.
-            counter.transform.localPosition = new Vector3(i + 0.5f, lineCount, 0) * 32;
+            counter.transform.localPosition = new Vector3(i + 0.5f, lineCount, 0) * LineView.CELL_SIZE;
             counter.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 
-                (lineCount + 1) * 32);
+                (lineCount + 1) * LineView.CELL_SIZE);
             counters.Add(counter);
         }
     }
@@ -286,8 +286,8 @@ public class Level : MonoBehaviour
         float width = 4;
         float height = 4;
 
-        Vector3 size = transform.TransformVector(new Vector3(width, 1) * 32);
-        Vector3 pos = transform.position + size / 2 - transform.TransformVector(new Vector3(0, 0.5f) * 32);
+        Vector3 size = transform.TransformVector(new Vector3(width, 1) * LineView.CELL_SIZE);
+        Vector3 pos = transform.position + size / 2 - transform.TransformVector(new Vector3(0, 0.5f) * LineView.CELL_SIZE);
         Gizmos.color = Color.yellow;
         for (int i = 0; i < height; i++)
         {
@@ -295,8 +295,8 @@ public class Level : MonoBehaviour
             pos.y += size.y;
         }
 
-        size = transform.TransformVector(new Vector3(1, height) * 32);
-        pos = transform.position + size / 2 - transform.TransformVector(new Vector3(0, 0.5f) * 32);
+        size = transform.TransformVector(new Vector3(1, height) * LineView.CELL_SIZE);
+        pos = transform.position + size / 2 - transform.TransformVector(new Vector3(0, 0.5f) * LineView.CELL_SIZE);
         for (int i = 0; i < width; i++)
         {
             Gizmos.DrawWireCube(pos, size);
