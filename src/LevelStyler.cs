@@ -47,11 +47,11 @@ public class LevelStyler : MonoBehaviour
 
         // The first unlocked back not yet shown is used once; otherwise the choice is fixed per
         // level by its seeds.
-        var isNew = all.FirstOrDefault(id => StaticData.Once(Items.FirstBack, id.ToString()));
+        var backId = all.FirstOrDefault(id => StaticData.Once(Items.FirstBack, id.ToString()));
         // Zero means either none was new or back 0 itself was new; both fall through to the seeded
         // choice.
-        if (isNew == 0)
-            isNew = all[(level.seed + level.CounterSeed) % all.Length];
-        return isNew;
+        if (backId == 0)
+            backId = all[(level.seed + level.CounterSeed) % all.Length];
+        return backId;
     }
 }
