@@ -8,8 +8,6 @@ public class FieldData
     
     public FieldData(int rows, int lines)
     {
-        counters = new int[0];
-        cells = new int[0, 0];
         Counters = new int[rows];
         cells = new int[rows, lines];
     }
